@@ -93,7 +93,7 @@ namespace WMPlayListEditor.vm
             get {
                 var summary = new StringBuilder();
                 summary.Append(_currentPlayList.Musics.Count + " Musics: ");
-                summary.Append((this.GetTotalSize() /1024.0 / 1024.0).ToString("0.00 MB, "));
+                summary.Append((this.GetTotalSize() /1024.0 / 1024.0).ToString("0.00 MB") + ", ");
                 var seconds = this.GetTotalTime();
                 var second = seconds % 60;
                 var minuites = (seconds - second) / 60;
