@@ -30,6 +30,7 @@ namespace WMPlayListEditor.gui
             var playlistPane = new PlayListPane()
             {
                 Resources = App.Global.StyleResourceDictionary,
+                DataContext = new PlayListViewModel()
             };
             playListPane.Children.Add(playlistPane);
             playlistPane.Init();
