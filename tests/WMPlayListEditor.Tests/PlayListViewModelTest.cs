@@ -40,18 +40,18 @@ namespace WMPlayListEditor.Tests
             var vm = new PlayListViewModel();
             vm.InsertMusic(new List<Media>() { Music("a.mp3"), Music("b.mp3"), Music("c.mp3") }, -1);
 
-            vm.InsertMusic(new List<Media>() { Music("new.mp3") }, 1);
-            Assert.Equal(new[] { "a.mp3", "new.mp3", "b.mp3", "c.mp3" }, Paths(vm));
+            vm.InsertMusic(new List<Media>() { Music("x.mp3"), Music("y.mp3") }, 1);
+            Assert.Equal(new[] { "a.mp3", "x.mp3", "y.mp3", "b.mp3", "c.mp3" }, Paths(vm));
 
             // tracks of the list itself move: c to the top, then a onto its own place stays
-            vm.InsertMusic(new List<Media>() { vm.Musics[3] }, 0);
-            Assert.Equal(new[] { "c.mp3", "a.mp3", "new.mp3", "b.mp3" }, Paths(vm));
+            vm.InsertMusic(new List<Media>() { vm.Musics[4] }, 0);
+            Assert.Equal(new[] { "c.mp3", "a.mp3", "x.mp3", "y.mp3", "b.mp3" }, Paths(vm));
             vm.InsertMusic(new List<Media>() { vm.Musics[1] }, 1);
-            Assert.Equal(new[] { "c.mp3", "a.mp3", "new.mp3", "b.mp3" }, Paths(vm));
+            Assert.Equal(new[] { "c.mp3", "a.mp3", "x.mp3", "y.mp3", "b.mp3" }, Paths(vm));
 
             // a track dropped past the end goes last, once
             vm.InsertMusic(new List<Media>() { vm.Musics[0] }, 10);
-            Assert.Equal(new[] { "a.mp3", "new.mp3", "b.mp3", "c.mp3" }, Paths(vm));
+            Assert.Equal(new[] { "a.mp3", "x.mp3", "y.mp3", "b.mp3", "c.mp3" }, Paths(vm));
         }
 
         [Fact]
