@@ -13,14 +13,15 @@ namespace clUtils.io
         {
             var separator = Path.DirectorySeparatorChar;
             var baseDirs = Path.GetDirectoryName(Path.GetFullPath(basePath)).TrimEnd(separator).Split(separator);
-            var target = Path.GetFullPath(targetPath).Split(separator);
+            var fullTarget = Path.GetFullPath(targetPath);
+            var target = fullTarget.Split(separator);
             int common = 0;
             while (common < baseDirs.Length && common < target.Length - 1
                 && string.Equals(baseDirs[common], target[common], StringComparison.OrdinalIgnoreCase))
             {
                 common++;
             }
-            if (common == 0) return Path.GetFullPath(targetPath);
+            if (common == 0) return fullTarget;
 
             var parts = new List<string>();
             for (int i = common; i < baseDirs.Length; i++) parts.Add("..");
