@@ -199,7 +199,7 @@ namespace WMPlayListEditor.vm
                 {
                     case System.Windows.Forms.DialogResult.Yes:
                         this.SaveImpl();
-                        return true;
+                        return !this.Modified;
                     case System.Windows.Forms.DialogResult.No:
                         return true;
                     case System.Windows.Forms.DialogResult.Cancel:

@@ -113,6 +113,7 @@ namespace WMPlayListEditor.media
 				int i=0, loadIndex = 0;
 				while (i<albums.Count)
 				{
+					cancel.Token.ThrowIfCancellationRequested();
 					var al = albums[i];
 
 					//アルバム毎のメディアを読み込む
@@ -312,7 +313,7 @@ namespace WMPlayListEditor.media
 			var media = this.GetMediaInfo(mediaFilePath);
 
 			var album = this.CreateAlbum(fi.Directory.FullName, baseDir);
-			album.AlbumArtSmall = LoadAlbumArt(fi.Directory.FullName, true);
+			if (album != null) album.AlbumArtSmall = LoadAlbumArt(fi.Directory.FullName, true);
 			media.Parent = album;
 
 			return media;
