@@ -14,7 +14,7 @@ namespace WMPlayListEditor.Tests
     {
         private static Media Music(string path, long seconds = 60)
         {
-            return new Media() { Title = Path.GetFileNameWithoutExtension(path), FilePath = path, FileSize = 1024 * 1024, MugicLength = seconds };
+            return new Media() { Title = Path.GetFileNameWithoutExtension(path), FilePath = path, FileSize = 1024 * 1024, MusicLength = seconds };
         }
 
         private static string[] Paths(PlayListViewModel vm)

@@ -2,7 +2,7 @@ namespace WMPlayListEditor.config
 {
     public class Config
     {
-        public string[] MudicDirPaths { get; set; }
+        public string[] MusicDirPaths { get; set; }
         public string PlaylistPath { get; set; }
         
     }

@@ -17,7 +17,7 @@ namespace WMPlayListEditor.config
             var playlistDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyMusic), "playlists");
             var result = new Config()
             {
-                MudicDirPaths = this.GetMusicLibraryPaths(),
+                MusicDirPaths = this.GetMusicLibraryPaths(),
                 PlaylistPath = playlistDir
             };
             return result;

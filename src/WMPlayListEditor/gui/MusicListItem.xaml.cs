@@ -22,8 +22,8 @@ namespace WMPlayListEditor.gui
             this.lblMusicName.Content = MediaInfo.Title;
 
             string size =  (MediaInfo.FileSize / 1024.0d / 1024.0d).ToString("0.00 MB");
-            long sec  = MediaInfo.MugicLength % 60;
-            long min = (MediaInfo.MugicLength - sec) / 60;
+            long sec  = MediaInfo.MusicLength % 60;
+            long min = (MediaInfo.MusicLength - sec) / 60;
             string time = min + ":" + sec.ToString("00");
 
             this.lblSummary.Content =  size + ", " + time;

@@ -68,7 +68,7 @@ namespace WMPlayListEditor.gui
             long length = 0;
             foreach (Media m in mediaList)
             {
-                length += m.MugicLength;
+                length += m.MusicLength;
             }
 
             long sec = length % 60;

@@ -53,7 +53,7 @@ namespace WMPlayListEditor.gui
 
             AlbumListViewModel albumlistVM = new AlbumListViewModel()
             {
-                AlbumList = finder.Load(App.Global.AppConfig.MudicDirPaths)
+                AlbumList = finder.Load(App.Global.AppConfig.MusicDirPaths)
             };
 
             // ②アルバムリスト画面初期化処理

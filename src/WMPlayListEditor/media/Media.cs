@@ -5,7 +5,7 @@ namespace WMPlayListEditor.media
         public string Title { get; set; }
         public string FilePath { get; set; }
         public long FileSize { get; set; }
-        public long MugicLength { get; set; }
+        public long MusicLength { get; set; }
 
         public Album Parent { get; set; }
 
@@ -15,8 +15,8 @@ namespace WMPlayListEditor.media
             get
             {
                 string size =  (FileSize / 1024.0d / 1024.0d).ToString("0.00 MB");
-                long sec  = MugicLength % 60;
-                long min = (MugicLength - sec) / 60;
+                long sec  = MusicLength % 60;
+                long min = (MusicLength - sec) / 60;
                 string time = min + ":" + sec.ToString("00");
 
                 return size + ", " + time;
@@ -33,7 +33,7 @@ namespace WMPlayListEditor.media
             newObj.Title =  this.Title;
             newObj.FilePath =  this.FilePath;
             newObj.FileSize =  this.FileSize;
-            newObj.MugicLength = this.MugicLength;
+            newObj.MusicLength = this.MusicLength;
             newObj.Parent = this.Parent;
 
             return newObj;

@@ -14,7 +14,7 @@ namespace WMPlayListEditor.media
 	public class MediaFinder
 	{
 		/// <summary>メディア情報更新のインターバル</summary>
-		static readonly private int MEDIA_UPDATE_INVERVAL = 4;
+		static readonly private int MEDIA_UPDATE_INTERVAL = 4;
 		/// <summary>検索対象メディアファイルの拡張子</summary>
 		static readonly private HashSet<string> mediaFileExt = new HashSet<string>()
 		{
@@ -132,7 +132,7 @@ namespace WMPlayListEditor.media
 
 					//読み込みステータスの更新タイミングを間引く
 					loadIndex++;
-					if (loadIndex == MediaFinder.MEDIA_UPDATE_INVERVAL)
+					if (loadIndex == MediaFinder.MEDIA_UPDATE_INTERVAL)
 					{
 						Task.Factory.StartNew(() =>
 						{
@@ -233,13 +233,13 @@ namespace WMPlayListEditor.media
 			var title = mediaInfo.getItemInfo("Title");
 
 			var tracklen = mediaInfo.getItemInfo("Duration");
-			long mugicLength = 0;
+			long musicLength = 0;
 			if (tracklen != null)
 			{
 				double duration = 0;
 				if (double.TryParse(tracklen, out duration))
 				{
-					mugicLength = (long)Math.Truncate(duration);
+					musicLength = (long)Math.Truncate(duration);
 				}
 			}
 
@@ -248,7 +248,7 @@ namespace WMPlayListEditor.media
 				FilePath = mediaFilePath,
 				Title = title,
 				FileSize = file.Length,
-				MugicLength = mugicLength,
+				MusicLength = musicLength,
 			};
 		}
 
@@ -258,10 +258,10 @@ namespace WMPlayListEditor.media
 		/// <returns>アルバムアートの画像Imageオブジェクト</returns>
 		public ImageSource LoadAlbumArt(string albumPath, bool smallImage)
 		{
-			string[] searchPattens = null;
+			string[] searchPatterns = null;
 			if (smallImage)
 			{
-				searchPattens = new string[] { 
+				searchPatterns = new string[] { 
 					"AlbumArtSmall.*", 
 					"AlbumArtSmall_{????????-????-????-????-????????????}_Small.*", 
 					"AlbumArt*.*", 
@@ -270,7 +270,7 @@ namespace WMPlayListEditor.media
 			}
 			else
 			{
-				searchPattens = new string[] { 
+				searchPatterns = new string[] { 
 					"AlbumArt.*", 
 					"AlbumArt_{????????-????-????-????-????????????}_Large.*", 
 					"Folder.*", 
@@ -279,9 +279,9 @@ namespace WMPlayListEditor.media
 			}
 
 			DirectoryInfo dir = new DirectoryInfo(albumPath);
-			foreach (var patten in searchPattens)
+			foreach (var pattern in searchPatterns)
 			{
-				var files = dir.GetFiles(patten);
+				var files = dir.GetFiles(pattern);
 				if (0 < files.Length)
 				{
 					//ファイルを見つけたらループ終了
@@ -305,7 +305,7 @@ namespace WMPlayListEditor.media
 		/// <param name="mediaFilePath">メディアファイルのフルパス</param>
 		/// <param name="baseDir">基底ディレクトリのフルパス</param>
 		/// <returns>メディア情報</returns>
-		public Media LoadMediaDirectry(string mediaFilePath, string baseDir)
+		public Media LoadMediaDirectly(string mediaFilePath, string baseDir)
 		{
 			var fi = new FileInfo(mediaFilePath);
 			if (!fi.Exists) return null;

@@ -80,13 +80,13 @@ namespace WMPlayListEditor.media
 
             var finder = new MediaFinder();
             var musics = new List<Media>();
-            var baseDir = App.Global.AppConfig.MudicDirPaths[0];
+            var baseDir = App.Global.AppConfig.MusicDirPaths[0];
             var music = nav.Select("/smil/body/seq/media");
             while (music.MoveNext()) {
                 var src = music.Current.GetAttribute("src", string.Empty);
                 if (src == null) continue;
                 var absoluteSrc = FileUtil.GetAbsolutePath(src, path);
-                var m = finder.LoadMediaDirectry(absoluteSrc,baseDir);
+                var m = finder.LoadMediaDirectly(absoluteSrc,baseDir);
                 if (m != null) musics.Add(m);
             }
             result.Musics = musics;

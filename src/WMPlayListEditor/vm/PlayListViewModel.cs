@@ -96,8 +96,8 @@ namespace WMPlayListEditor.vm
                 summary.Append((this.GetTotalSize() /1024.0 / 1024.0).ToString("0.00 MB") + ", ");
                 var seconds = this.GetTotalTime();
                 var second = seconds % 60;
-                var minuites = (seconds - second) / 60;
-                summary.Append(minuites + ":" + second.ToString("00") + " mins.");
+                var minutes = (seconds - second) / 60;
+                summary.Append(minutes + ":" + second.ToString("00") + " mins.");
                 return summary.ToString();
             }
         }
@@ -313,7 +313,7 @@ namespace WMPlayListEditor.vm
         {
             long length = 0;
             foreach(var item in this._currentPlayList.Musics){
-                length += item.MugicLength;
+                length += item.MusicLength;
             }
             return length;
         }
