@@ -55,8 +55,8 @@ namespace WMPlayListEditor.gui
             if (this.mouseDown)
             {
                 var position = e.MouseDevice.GetPosition(null);
-                var hs = Math.Abs(position.X - this.dragStartPoint.X) + Math.Abs(position.Y - this.dragStartPoint.Y);
-                if (8 < hs)
+                var distance = Math.Abs(position.X - this.dragStartPoint.X) + Math.Abs(position.Y - this.dragStartPoint.Y);
+                if (8 < distance)
                 {
                     for (DependencyObject o = (DependencyObject)sender; o != null; o = VisualTreeHelper.GetParent(o))
                     {

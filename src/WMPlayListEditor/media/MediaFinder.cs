@@ -214,8 +214,7 @@ namespace WMPlayListEditor.media
 			foreach (var sdir in subDirs)
 			{
 				dirs.Add(sdir.FullName);
-				var tmp = this.FindDirectories(sdir.FullName);
-				dirs.AddRange(tmp);
+				dirs.AddRange(this.FindDirectories(sdir.FullName));
 			}
 
 			return dirs;
@@ -285,8 +284,7 @@ namespace WMPlayListEditor.media
 				if (0 < files.Length)
 				{
 					//ファイルを見つけたらループ終了
-					ImageSource img = new BitmapImage(new Uri(files[0].FullName));
-					return img;
+					return new BitmapImage(new Uri(files[0].FullName));
 				}
 			}
 

@@ -278,11 +278,11 @@ namespace WMPlayListEditor.vm
             // 対象をリストに挿入する。
             if (nextMusic != null)
             {
-                var index2 = currentList.IndexOf(nextMusic);
+                var insertIndex = currentList.IndexOf(nextMusic);
                 foreach (var item in musics)
                 {
-                    currentList.Insert(index2, item);
-                    index2++;
+                    currentList.Insert(insertIndex, item);
+                    insertIndex++;
                 }
                 this.RaisePropertyChanged(this.PLAYLIST_LIST);
                 this.RaisePropertyChanged(this.PLAYLIST_MODIFIED);
